@@ -53,7 +53,7 @@ namespace LearningMahesh.DynamicIOStream.Xml
 
         public override bool TryGetIndex(GetIndexBinder binder, object[] indexes, out object result)
         {
-            result = indexes[0] is int index ? new DynamicXmlStream(elements[index]) : (object)(string)elements[0].Attribute((string)indexes[0]);
+            result = indexes[0] is int index ? new DynamicXmlStream(elements[index]) : (string)elements[0].Attribute((string)indexes[0]);
             return true;
         }
 
